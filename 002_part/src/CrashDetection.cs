@@ -41,8 +41,9 @@ public class CrashDetection : MonoBehaviour
                     {
                         AppController.Crash();
                     }
-                    // Both checks can pass in the same contact, so Crash can be called twice.
-                    if (ConsiderAirspeed && X12B.GetAirspeedKnots() > Airspeed)
+                    // One contact reports one crash: the airspeed check runs only when the vertical
+                    // speed check did not crash.
+                    else if (ConsiderAirspeed && X12B.GetAirspeedKnots() > Airspeed)
                     {
                         AppController.Crash();
                     }

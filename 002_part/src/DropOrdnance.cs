@@ -31,7 +31,7 @@ public class DropOrdnance : MonoBehaviour
         ordnanceIndicator.text = "RELEASE (" + OrdnanceRemaining + ")";
         ordnanceRelease.interactable = true;
         fourThreeOrdnanceIndicator.text = "RELEASE (" + OrdnanceRemaining + ")";
-        ordnanceRelease.interactable = true;
+        fourThreeOrdnanceRelease.interactable = true;
     }
 
     void Update()

@@ -30,7 +30,7 @@ public class MissionStep : MonoBehaviour
     public int NavCompassIndex = -1;
 
     public bool ColliderTrigger;
-    public MissionTriggerGeneric[] MissionTriggers;
+    public MissionTrigger[] MissionTriggers;
 
     public bool StatusTrigger;
 
@@ -115,9 +115,13 @@ public class MissionStep : MonoBehaviour
         }
         else
         {
-            // With no instruction panel the step starts listening at once, and only the 16:9
-            // checklist is shown here.
-            if (StepChecklist != null) StepChecklist.SetActive(true);
+            // With no instruction panel the step starts listening at once and shows both
+            // checklists.
+            if (StepChecklist != null)
+            {
+                StepChecklist.SetActive(true);
+                FourThreeStepChecklist.SetActive(true);
+            }
             Listen = true;
         }
     }
@@ -136,7 +140,7 @@ public class MissionStep : MonoBehaviour
             {
                 // Every tripped trigger calls NextStep, so two triggers tripped in the same frame
                 // request two advances.
-                foreach (MissionTriggerGeneric trigger in MissionTriggers)
+                foreach (MissionTrigger trigger in MissionTriggers)
                 {
                     if (trigger.IsTriggered) MissionController.NextStep();
                 }

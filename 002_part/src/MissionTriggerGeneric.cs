@@ -5,10 +5,8 @@ using UnityEngine;
 /// A flag read by MissionStep. It is set once by zone entry, ordnance hit, a speed gate, a
 /// proximity check or a landing, and is never cleared here.
 /// </summary>
-public class MissionTriggerGeneric : MonoBehaviour
+public class MissionTriggerGeneric : MissionTrigger
 {
-    public bool IsTriggered;
-
     public bool TextTrigger = true;
 
     public bool LandingTrigger;
