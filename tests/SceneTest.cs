@@ -28,6 +28,15 @@ public abstract class SceneTest : IDisposable
         return app;
     }
 
+    /// <summary>The missions scene without its mission, started with the start screen closed.</summary>
+    protected static MissionsScene Started(MissionsScene scene = null)
+    {
+        scene = scene ?? MissionsScene.Build(false);
+        scene.App.UseStartScreen = false;
+        Host.RunFrames(1);
+        return scene;
+    }
+
     /// <summary>A collider on an object with the tag, as the physics engine hands it to a trigger.</summary>
     protected static Collider Touching(string tag)
     {
