@@ -25,6 +25,7 @@ public static class Program
         scene.Mission.RemoveInstruction();
         scene.X12B.transform.eulerAngles = new Vector3(-10, 30, 0);
         scene.Body.velocity = Quaternion.Euler(-5, 30, 0) * new Vector3(0, 0, 150);
+        scene.Systems.ThrottleSlider.value = 0.94f;
         scene.X12B.ThrottleValue = 0.94f;
         Host.RunSeconds(1f);
         Print("Climbing out at 150 m/s, heading 30");
@@ -32,7 +33,6 @@ public static class Program
         Tap("Gear up", scene.Systems.ToggleGear);
         Tap("Wings swept", scene.Systems.SweepWings);
         Tap("Hook down", scene.Systems.ToggleHook);
-        scene.X12B.ThrottleValue = 1f;
         Tap("Afterburner", scene.Systems.ToggleAfterburner);
         Tap("Camera", scene.Cameras.ToggleCamera);
 
@@ -45,6 +45,8 @@ public static class Program
     static void Tap(string button, Action press)
     {
         press();
+        // The throttle slider hands its value to the aircraft, as its On Value Changed does in the scene.
+        scene.X12B.ThrottleValue = scene.Systems.ThrottleSlider.value;
         Host.RunSeconds(0.5f);
         Print("Tapped " + button);
     }

@@ -143,12 +143,17 @@ namespace UnityEngine
     /// <summary>A playing state's time moves by speed × deltaTime each frame and is not clamped.</summary>
     public class Animation : Behaviour
     {
-        Dictionary<string, AnimationState> states = new Dictionary<string, AnimationState>();
+        [NonSerialized] Dictionary<string, AnimationState> states = new Dictionary<string, AnimationState>();
 
         public AnimationState this[string name] => states.TryGetValue(name, out AnimationState state) ? state : null;
 
         /// <summary>Host call: a clip of the given length, as the scene's model carries it.</summary>
         public void AddClip(string name, float length) => states[name] = new AnimationState { length = length };
+
+        internal void CopyClips(Animation original)
+        {
+            foreach (KeyValuePair<string, AnimationState> clip in original.states) AddClip(clip.Key, clip.Value.length);
+        }
 
         public bool Play(string animation)
         {
