@@ -11,7 +11,6 @@ namespace UnityEngine
         internal static double now;
         public static float timeScale = 1f;
         public static float deltaTime { get; internal set; }
-        public static float time => (float)now;
         public static float fixedDeltaTime = 0.02f;
     }
 
