@@ -71,23 +71,24 @@ public class HudTests : SceneTest
         s.X12B.FuelLevel = 0;
         Host.RunFrames(1);
         Assert.Equal("0", s.Displays.thrustIndicatorText.text);
-        Assert.Equal(100f, s.Displays.thrustIndicatorArm.transform.eulerAngles.z, 2);
+        Assert.Equal(260f, s.Displays.thrustIndicatorArm.transform.eulerAngles.z, 2);
     }
 
     [Fact]
-    public void J17_ToggleCameraCyclesCockpitChaseAndOrbitWithTheirOverlays()
+    public void J17_ToggleCameraCyclesChaseCockpitAndOrbitWithTheirOverlays()
     {
         MissionsScene s = Started();
         CameraController c = s.Cameras;
-        Assert.True(c.AircraftCameras[0].GetComponent<Camera>().enabled);
-        Assert.False(c.AircraftCameras[1].GetComponent<Camera>().enabled || c.InstrumentsBar.activeSelf);
+        Assert.True(c.AircraftCameras[0].GetComponent<Camera>().enabled && c.SimplePitchLadder.activeSelf);
+        Assert.False(c.AircraftCameras[1].GetComponent<Camera>().enabled || c.InstrumentsBar.activeSelf || c.FullPitchLadder.activeSelf);
 
+        c.NozzleSlider.value = 0.3f;
+        c.FourThreeNozzleSlider.value = 0.6f;
         c.ToggleCamera();
-        Assert.Equal(("CHASE CAMERA", "CHASE CAMERA"), (c.CameraLabel.text, c.FourThreeCameraLabel.text));
-        Assert.True(c.AircraftCameras[1].GetComponent<Camera>().enabled && c.SimplePitchLadder.activeSelf && c.FourThreeHUD.activeSelf);
-        Assert.False(c.AircraftCameras[0].GetComponent<Camera>().enabled || c.FullPitchLadder.activeSelf);
         Host.RunFrames(1);
-        Assert.Equal(1f, c.ForwardVector.color.a);
+        Assert.Equal("COCKPIT CAMERA", c.CameraLabel.text);
+        Assert.True(c.FullPitchLadder.activeSelf && c.FourThreeRollIndicator.activeSelf && c.FlightPathVector.activeSelf);
+        Assert.Equal((0.3f, 0.6f), (c.ForwardVector.color.a, c.FourThreeForwardVector.color.a));
 
         c.ToggleCamera();
         Assert.Equal("ORBIT CAMERA", c.FourThreeCameraLabel.text);
@@ -97,14 +98,13 @@ public class HudTests : SceneTest
         Host.RunSeconds(1.1f);
         Assert.False(c.TouchandDragPrompt.activeSelf);
 
-        c.NozzleSlider.value = 0.3f;
-        c.FourThreeNozzleSlider.value = 0.6f;
         c.ToggleCamera();
-        Host.RunFrames(1);
-        Assert.Equal("COCKPIT CAMERA", c.CameraLabel.text);
-        Assert.True(c.FullPitchLadder.activeSelf && c.FourThreeRollIndicator.activeSelf && c.FlightPathVector.activeSelf);
+        Assert.Equal(("CHASE CAMERA", "CHASE CAMERA"), (c.CameraLabel.text, c.FourThreeCameraLabel.text));
+        Assert.True(c.AircraftCameras[0].GetComponent<Camera>().enabled && c.SimplePitchLadder.activeSelf && c.FourThreeHUD.activeSelf);
+        Assert.False(c.AircraftCameras[2].GetComponent<Camera>().enabled || c.FullPitchLadder.activeSelf);
         Assert.True(c.CameraDirectionalControls[0].GetComponent<Button>().interactable && c.CameraDirectionalControlsActive[0].activeSelf);
-        Assert.Equal((0.3f, 0.6f), (c.ForwardVector.color.a, c.FourThreeForwardVector.color.a));
+        Host.RunFrames(1);
+        Assert.Equal(1f, c.ForwardVector.color.a);
     }
 
     [Fact]
@@ -128,21 +128,19 @@ public class HudTests : SceneTest
     {
         MissionsScene s = Started();
         CameraController c = s.Cameras;
-        c.ToggleCamera();
         c.ChangeCamera(2);
         Assert.True(c.ChaseDirectionalCameras[2].GetComponent<Camera>().enabled && c.InstrumentsBar.activeSelf && c.FourThreeCameraDirectionalControlsActive[2].activeSelf);
-        Assert.False(c.AircraftCameras[1].GetComponent<Camera>().enabled || c.HUD.activeSelf);
+        Assert.False(c.AircraftCameras[0].GetComponent<Camera>().enabled || c.HUD.activeSelf);
         c.ChangeCamera(0);
-        Assert.True(c.AircraftCameras[1].GetComponent<Camera>().enabled && c.HUD.activeSelf && c.CameraDirectionalControlsActive[0].activeSelf);
+        Assert.True(c.AircraftCameras[0].GetComponent<Camera>().enabled && c.HUD.activeSelf && c.CameraDirectionalControlsActive[0].activeSelf);
         Assert.False(c.ChaseDirectionalCameras[2].GetComponent<Camera>().enabled);
 
-        c.ToggleCamera();
         c.ToggleCamera();
         c.ChangeCamera(1);
         Assert.True(c.CockpitDirectionalCameras[1].GetComponent<Camera>().enabled && c.CameraDirectionalControlsActive[1].activeSelf);
         Assert.Equal(0, c.CurrentDirectionalCameraIndex);
         c.ChangeCamera(0);
-        Assert.True(c.AircraftCameras[0].GetComponent<Camera>().enabled && c.FullPitchLadder.activeSelf && c.RollIndicator.activeSelf);
+        Assert.True(c.AircraftCameras[1].GetComponent<Camera>().enabled && c.FullPitchLadder.activeSelf && c.RollIndicator.activeSelf);
     }
 
     [Fact]

@@ -156,7 +156,7 @@ public class X12BDisplays : MonoBehaviour
 		if(X12B.FuelLevel <= 0)
 		{
 			thrustIndicatorText.text = ((int)0).ToString();
-			thrustIndicatorArm.transform.eulerAngles = new Vector3(thrustIndicatorArm.transform.rotation.eulerAngles.x, thrustIndicatorArm.transform.rotation.eulerAngles.y, 100);
+			thrustIndicatorArm.transform.eulerAngles = new Vector3(thrustIndicatorArm.transform.rotation.eulerAngles.x, thrustIndicatorArm.transform.rotation.eulerAngles.y, -100);
 		}
 
 		IBClimbRateUIText.text = ("Vert. Speed: " + (int)X12B.CurrentVertSpeed).ToString()  + " ft/min";
