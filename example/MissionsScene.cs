@@ -42,6 +42,9 @@ public class MissionsScene
         app.AddComponent<AudioSource>();
         AppControls controls = app.AddComponent<AppControls>();
         Host.Fill(controls);
+        // The scene holds the app's screens hidden until a script shows them.
+        foreach (GameObject screen in new[] { controls.Menu, controls.FourThreeMenu, controls.StartScreen, controls.FourThreeStartScreen, controls.CrashScreen, controls.FourThreeCrashScreen, controls.LoadingScreen })
+            screen.SetActive(false);
         return controls;
     }
 
@@ -63,7 +66,7 @@ public class MissionsScene
         scene.Model.AddComponent<AudioSource>();
 
         scene.Cameras = Add<CameraController>("Cameras");
-        scene.Cameras.AircraftCameras = AddCameras(aircraft, "CockpitCamera", "ChaseCamera", "OrbitCamera");
+        scene.Cameras.AircraftCameras = AddCameras(aircraft, "ChaseCamera", "CockpitCamera", "OrbitCamera");
         scene.Cameras.ChaseDirectionalCameras = AddCameras(aircraft, "ChaseDirectional", "ChaseDirectional", "ChaseDirectional");
         scene.Cameras.CockpitDirectionalCameras = AddCameras(aircraft, "CockpitDirectional", "CockpitDirectional", "CockpitDirectional");
         scene.Cameras.CameraDirectionalControls = AddControls("Direction");
@@ -100,8 +103,8 @@ public class MissionsScene
         {
             scene.Mission = new GameObject("Mission").AddComponent<MissionSequence>();
             MissionStep takeOff = AddStep(scene, "Accelerate past 200 kt");
-            takeOff.StepInstructions = new GameObject("TakeOffInstructions");
-            takeOff.FourThreeStepInstructions = new GameObject("FourThreeTakeOffInstructions");
+            takeOff.StepInstructions = Panel("TakeOffInstructions");
+            takeOff.FourThreeStepInstructions = Panel("FourThreeTakeOffInstructions");
             takeOff.StatusTrigger = takeOff.CheckAirspeedGreaterThan = true;
             takeOff.StatusAirspeed = 200;
             MissionStep climb = AddStep(scene, "Climb through 10000 ft");
@@ -118,10 +121,19 @@ public class MissionsScene
         for (int i = 0; i < tags.Length; i++)
         {
             cameras[i] = Add<AircraftCamera>(tags[i] + i, aircraft);
-            cameras[i].gameObject.AddComponent<Camera>();
+            // The directional cameras stay off until ChangeCamera turns one on.
+            cameras[i].gameObject.AddComponent<Camera>().enabled = !tags[i].EndsWith("Directional");
             cameras[i].tag = tags[i];
         }
         return cameras;
+    }
+
+    /// <summary>A panel that the scene holds hidden until a script shows it.</summary>
+    public static GameObject Panel(string name)
+    {
+        var panel = new GameObject(name);
+        panel.SetActive(false);
+        return panel;
     }
 
     static GameObject[] AddControls(string name)

@@ -1,6 +1,7 @@
 using System;
 using UnityEngine;
 using Xunit;
+using static MissionsScene;
 
 public class MissionTests : SceneTest
 {
@@ -24,13 +25,6 @@ public class MissionTests : SceneTest
         }
         setUp?.Invoke(s.Mission);
         return Started(s);
-    }
-
-    static GameObject Panel(string name)
-    {
-        var panel = new GameObject(name);
-        panel.SetActive(false);
-        return panel;
     }
 
     [Fact]
@@ -101,7 +95,8 @@ public class MissionTests : SceneTest
             step => { step.CheckAirspeedLessThan = true; step.StatusAirspeed = 50; },
             step => { step.CheckAltitudeLessThan = true; step.StatusAltitude = 100; },
             step => step.CheckGear = true,
-            step => step.CheckHookDown = true);
+            step => step.CheckHookDown = true,
+            step => step.CheckAirspeedGreaterThan = step.CheckLaunchedCat = true);
         MissionStep first = s.Mission.MissionSteps[0].GetComponent<MissionStep>();
         Assert.True(first.StepChecklist.activeSelf && first.FourThreeStepChecklist.activeSelf);
         Host.RunFrames(2);
@@ -122,7 +117,7 @@ public class MissionTests : SceneTest
         Assert.Equal(5, s.Mission.GetStepsIndex());
         s.X12B.HookActive = true;
         Host.RunSeconds(1.1f);
-        Assert.Equal(6, s.Mission.GetStepsIndex());
+        Assert.Equal(7, s.Mission.GetStepsIndex());
     }
 
     [Fact]
@@ -142,7 +137,7 @@ public class MissionTests : SceneTest
     [Fact]
     public void J27_StepAdvancesOnAnyOfItsTriggersIncludingAircraftStatus()
     {
-        MissionTriggerGeneric zone = null;
+        MissionTriggerGeneric zone = null, other = null;
         AircraftStatusTrigger status = null;
         MissionsScene s = Mission(null, step =>
         {
@@ -154,6 +149,11 @@ public class MissionTests : SceneTest
             status.CheckLaunchedCat = status.DelayStep = true;
             status.DelayTime = 1;
             step.MissionTriggers = new MissionTrigger[] { zone, status };
+        }, step =>
+        {
+            step.StatusTrigger = false;
+            step.ColliderTrigger = true;
+            step.MissionTriggers = new MissionTrigger[] { zone, other = Add<MissionTriggerGeneric>("Other") };
         });
         Host.RunSeconds(0.9f);
         Assert.Equal(0, s.Mission.GetStepsIndex());
@@ -162,8 +162,12 @@ public class MissionTests : SceneTest
 
         zone.gameObject.SendMessage("OnTriggerEnter", Touching("Vehicle"));
         Assert.False(zone.IsTriggered);
-        zone.gameObject.SendMessage("OnTriggerEnter", s.X12B.gameObject.AddComponent<Collider>());
+        Collider aircraft = s.X12B.gameObject.AddComponent<Collider>();
+        zone.gameObject.SendMessage("OnTriggerEnter", aircraft);
+        other.gameObject.SendMessage("OnTriggerEnter", aircraft);
         Assert.True(zone.IsTriggered);
+        Host.RunFrames(2);
+        Assert.Equal(2, s.Mission.GetStepsIndex());
     }
 
     [Fact]

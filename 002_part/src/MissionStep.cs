@@ -138,39 +138,54 @@ public class MissionStep : MonoBehaviour
             }
             else if (ColliderTrigger)
             {
-                // Every tripped trigger calls NextStep, so two triggers tripped in the same frame
-                // request two advances.
+                // Any tripped trigger advances the step once; the loop ends at the first.
                 foreach (MissionTrigger trigger in MissionTriggers)
                 {
-                    if (trigger.IsTriggered) MissionController.NextStep();
+                    if (trigger.IsTriggered)
+                    {
+                        MissionController.NextStep();
+                        return;
+                    }
                 }
             }
             else if (StatusTrigger)
             {
-                // The status checks are independent. Each enabled check that passes calls
-                // NextStep, and several can fire in the same frame.
+                // The status checks are alternatives: the first enabled check that passes advances
+                // the step once.
                 if (CheckAirspeedLessThan)
                 {
                     if (X12.GetAirspeedKnots() < StatusAirspeed)
+                    {
                         MissionController.NextStep();
+                        return;
+                    }
                 }
 
                 if (CheckAirspeedGreaterThan)
                 {
                     if (X12.GetAirspeedKnots() > StatusAirspeed)
+                    {
                         MissionController.NextStep();
+                        return;
+                    }
                 }
 
                 if (CheckAltitudeLessThan)
                 {
                     if (X12.GetAltitude() < StatusAltitude)
+                    {
                         MissionController.NextStep();
+                        return;
+                    }
                 }
 
                 if (CheckAltitudeGreaterThan)
                 {
                     if (X12.GetAltitude() > StatusAltitude)
+                    {
                         MissionController.NextStep();
+                        return;
+                    }
                 }
 
                 if (CheckGear)
@@ -182,7 +197,11 @@ public class MissionStep : MonoBehaviour
 
                 if (CheckAttachedCat)
                 {
-                    if (X12.AttachedCat) MissionController.NextStep();
+                    if (X12.AttachedCat)
+                    {
+                        MissionController.NextStep();
+                        return;
+                    }
                 }
 
                 if (CheckLaunchedCat)
@@ -198,6 +217,7 @@ public class MissionStep : MonoBehaviour
                         else
                         {
                             MissionController.NextStep();
+                            return;
                         }
                     }                 
                 }
