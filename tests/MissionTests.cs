@@ -44,6 +44,10 @@ public class MissionTests : SceneTest
         Assert.Equal(1, s.Mission.GetStepsIndex());
         Assert.True(steps[1].activeSelf);
         Assert.False(steps[0].activeSelf);
+
+        s.Mission.NextStep();
+        Assert.False(steps[1].activeSelf);
+        Assert.Equal(1, s.Mission.GetStepsIndex());
     }
 
     [Fact]
@@ -87,7 +91,7 @@ public class MissionTests : SceneTest
     }
 
     [Fact]
-    public void J26_StatusStepsAdvanceOnAirspeedAltitudeGearAndHook()
+    public void J26_StatusStepsAdvanceOnAirspeedAltitudeGearHookBurnerWingsAndWheels()
     {
         MissionsScene s = Mission(null,
             step => { step.CheckAirspeedGreaterThan = true; step.StatusAirspeed = 100; step.StepChecklist = Panel("C"); step.FourThreeStepChecklist = Panel("D"); },
@@ -96,6 +100,9 @@ public class MissionTests : SceneTest
             step => { step.CheckAltitudeLessThan = true; step.StatusAltitude = 100; },
             step => step.CheckGear = true,
             step => step.CheckHookDown = true,
+            step => step.CheckBurner = step.StatusBurner = true,
+            step => step.CheckWings = step.StatusWings = true,
+            step => step.CheckWheelsDown = step.StatusWheelsDown = true,
             step => step.CheckAirspeedGreaterThan = step.CheckLaunchedCat = true);
         MissionStep first = s.Mission.MissionSteps[0].GetComponent<MissionStep>();
         Assert.True(first.StepChecklist.activeSelf && first.FourThreeStepChecklist.activeSelf);
@@ -117,7 +124,15 @@ public class MissionTests : SceneTest
         Assert.Equal(5, s.Mission.GetStepsIndex());
         s.X12B.HookActive = true;
         Host.RunSeconds(1.1f);
-        Assert.Equal(7, s.Mission.GetStepsIndex());
+        Assert.Equal(6, s.Mission.GetStepsIndex());
+        s.X12B.BurnerActive = true;
+        Host.RunFrames(2);
+        s.X12B.WingsSwept = true;
+        Host.RunFrames(2);
+        Assert.Equal(8, s.Mission.GetStepsIndex());
+        s.LeftWheel.IsTouching = true;
+        Host.RunFrames(3);
+        Assert.Equal(10, s.Mission.GetStepsIndex());
     }
 
     [Fact]
@@ -168,6 +183,16 @@ public class MissionTests : SceneTest
         Assert.True(zone.IsTriggered);
         Host.RunFrames(2);
         Assert.Equal(2, s.Mission.GetStepsIndex());
+
+        AircraftStatusTrigger burner = Add<AircraftStatusTrigger>("Burner"), wings = Add<AircraftStatusTrigger>("Wings"), wheels = Add<AircraftStatusTrigger>("Wheels");
+        burner.X12 = wings.X12 = wheels.X12 = s.X12B;
+        burner.CheckBurner = burner.StatusBurner = wings.CheckWings = wings.StatusWings = wheels.CheckWheelsDown = true;
+        Host.RunFrames(1);
+        Assert.True(wheels.IsTriggered);
+        Assert.False(burner.IsTriggered || wings.IsTriggered);
+        s.X12B.BurnerActive = s.X12B.WingsSwept = true;
+        Host.RunFrames(1);
+        Assert.True(burner.IsTriggered && wings.IsTriggered);
     }
 
     [Fact]

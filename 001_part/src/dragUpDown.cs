@@ -29,7 +29,7 @@ public class dragUpDown : MonoBehaviour
 					if (!EventSystem.current.IsPointerOverGameObject(
 						    ao[i].fingerId) && !freeze)
 					{
-						var dir = Input.GetTouch(0).deltaPosition;
+						var dir = ao[i].deltaPosition;
 						transform.Rotate(dir.y * speed, 0, 0, Space.World);
 					}
 					++i;

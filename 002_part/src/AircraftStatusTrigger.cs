@@ -67,12 +67,36 @@ public class AircraftStatusTrigger : MissionTrigger {
 			}
 		}
 
+		if(CheckWheelsDown == true)
+		{
+			if (X12.WheelsContact == StatusWheelsDown)
+			{
+				IsTriggered = true;
+			}
+		}
+
+		if(CheckBurner == true)
+		{
+			if (X12.BurnerActive == StatusBurner)
+			{
+				IsTriggered = true;
+			}
+		}
+
 		if(CheckGear == true)
 		{
 			if (X12.MainGearActive == true)
 			{
 				// A new DelayedTrigger coroutine starts on every frame the gear stays down.
 				StartCoroutine (DelayedTrigger(2.0F));
+			}
+		}
+
+		if(CheckWings == true)
+		{
+			if (X12.WingsSwept == StatusWings)
+			{
+				IsTriggered = true;
 			}
 		}
 

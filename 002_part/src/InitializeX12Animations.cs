@@ -54,10 +54,9 @@ public class InitializeX12Animations : MonoBehaviour
         // Maps sliderPos in the range 0–1 to an indicator angle of 0–110 degrees. For example, 0.5
         // gives 55 degrees.
         hover_indicator_rotation = (sliderPos * 110.0f) / 1.0f;
-        // The x and y passed here are quaternion components, not Euler angles; only z is meant to
-        // vary.
-        hover_indicator.transform.eulerAngles = new Vector3(hover_indicator.transform.rotation.x, hover_indicator.transform.rotation.y, hover_indicator_rotation);
-        fourThreeHoverIndicator.transform.eulerAngles = new Vector3(fourThreeHoverIndicator.transform.rotation.x, fourThreeHoverIndicator.transform.rotation.y, hover_indicator_rotation);
+        // The indicators keep their x and y tilt; only z varies.
+        hover_indicator.transform.eulerAngles = new Vector3(hover_indicator.transform.eulerAngles.x, hover_indicator.transform.eulerAngles.y, hover_indicator_rotation);
+        fourThreeHoverIndicator.transform.eulerAngles = new Vector3(fourThreeHoverIndicator.transform.eulerAngles.x, fourThreeHoverIndicator.transform.eulerAngles.y, hover_indicator_rotation);
 
         GetComponent<Animation>()["HoverMode"].normalizedTime = sliderPos;
         GetComponent<Animation>().Play("HoverMode");
@@ -110,8 +109,8 @@ public class InitializeX12Animations : MonoBehaviour
 
         if (X12B != null)
         {
-            // With an aircraft present, these branches only lower the volume: no sound plays and
-            // nothing restores the volume. Sound plays only when X12B is null.
+            // With an aircraft present, the sound plays at the lowered volume only in these
+            // branches; nothing restores the volume.
             if(CameraSettings.CurrentCameraIndex != 3)
             {
                 // Volume is lowered under Mach 0.95 or when camera 1 is active, except with camera
@@ -119,6 +118,7 @@ public class InitializeX12Animations : MonoBehaviour
                 if (X12B.CurrentMachNumber < 0.95f || CameraSettings.CurrentCameraIndex == 1)
                 {
                     GetComponent<AudioSource>().volume = 0.25f;
+                    GetComponent<AudioSource>().PlayOneShot(swing_wing_audio);
                 }
             }
 
@@ -146,6 +146,7 @@ public class InitializeX12Animations : MonoBehaviour
                 if (X12B.CurrentMachNumber < 0.95f || CameraSettings.CurrentCameraIndex == 1)
                 {
                     GetComponent<AudioSource>().volume = 0.25f;
+                    GetComponent<AudioSource>().PlayOneShot(swing_wing_audio);
                 }
             }
 
@@ -173,6 +174,7 @@ public class InitializeX12Animations : MonoBehaviour
                 if (X12B.CurrentMachNumber < 0.95f || CameraSettings.CurrentCameraIndex == 1)
                 {
                     GetComponent<AudioSource>().volume = 0.25f;
+                    GetComponent<AudioSource>().PlayOneShot(hook_audio);
                 }
             }
 
@@ -197,6 +199,7 @@ public class InitializeX12Animations : MonoBehaviour
                 if (X12B.CurrentMachNumber < 0.95f || CameraSettings.CurrentCameraIndex == 1)
                 {
                     GetComponent<AudioSource>().volume = 0.25f;
+                    GetComponent<AudioSource>().PlayOneShot(hook_audio);
                 }
             }
 

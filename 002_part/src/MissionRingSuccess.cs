@@ -18,8 +18,7 @@ public class MissionRingSuccess : MonoBehaviour {
 				Destroy(transform.parent.gameObject);
 			}
 			
-			// This check does not require the player tag.
-			if(gameObject.tag == "FinalRing")
+			if(col.gameObject.tag == "PlayerAircraft" && gameObject.tag == "FinalRing")
 			{
 				RingsController.RingsComplete();
 			}

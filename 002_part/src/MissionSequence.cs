@@ -40,9 +40,12 @@ public class MissionSequence : MonoBehaviour {
 		}
 
 		MissionSteps[StepsIndex].SetActive(false);
-		// Calling NextStep on the last step moves the index past the array.
-		StepsIndex++;
-		MissionSteps [StepsIndex].SetActive (true);
+		// On the last step the index stays and the step only closes.
+		if(StepsIndex < MissionSteps.Length - 1)
+		{
+			StepsIndex++;
+			MissionSteps [StepsIndex].SetActive (true);
+		}
 	}
 
 	public void RemoveInstruction()

@@ -188,11 +188,38 @@ public class MissionStep : MonoBehaviour
                     }
                 }
 
+                if (CheckWheelsDown)
+                {
+                    if (X12.WheelsContact == StatusWheelsDown)
+                    {
+                        MissionController.NextStep();
+                        return;
+                    }
+                }
+
+                if (CheckBurner)
+                {
+                    if (X12.BurnerActive == StatusBurner)
+                    {
+                        MissionController.NextStep();
+                        return;
+                    }
+                }
+
                 if (CheckGear)
                 {
-                    // StatusGear, StatusWings, StatusBurner and StatusWheelsDown are not read. The
-                    // gear check only tests that the main gear is down, then waits 2 s.
+                    // StatusGear is not read. The gear check only tests that the main gear is down,
+                    // then waits 2 s.
                     if (X12.MainGearActive) StartCoroutine(NextStepTimed(2.0f));
+                }
+
+                if (CheckWings)
+                {
+                    if (X12.WingsSwept == StatusWings)
+                    {
+                        MissionController.NextStep();
+                        return;
+                    }
                 }
 
                 if (CheckAttachedCat)

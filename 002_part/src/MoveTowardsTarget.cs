@@ -19,7 +19,7 @@ public class MoveTowardsTarget : MonoBehaviour
        if (!fixedAltitude) desiredposition = target.position;
 
        transform.position = Vector3.MoveTowards(transform.position, desiredposition, speed*Time.deltaTime);
-       // LookRotation gets a zero vector once the object reaches the target position.
-       transform.rotation = Quaternion.Lerp(transform.rotation, Quaternion.LookRotation(desiredposition - transform.position), 0.5f);
+       // At the target position there is no direction to face, so the facing stays.
+       if (transform.position != desiredposition) transform.rotation = Quaternion.Lerp(transform.rotation, Quaternion.LookRotation(desiredposition - transform.position), 0.5f);
     }
 }

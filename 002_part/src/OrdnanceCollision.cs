@@ -11,7 +11,7 @@ public class OrdnanceCollision : MonoBehaviour
 
     void Start()
     {
-        parentTransform = GetComponentInParent<Transform>();
+        parentTransform = transform.parent;
     }
 
     public void OnCollisionEnter(Collision col)

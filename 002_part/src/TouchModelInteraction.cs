@@ -67,17 +67,16 @@ public class TouchModelInteraction : MonoBehaviour {
 			//Train for 1 touch to pan
 			if(Input.touchCount > 0)
 			{
-				// Panning runs for any touch count except 2 and always uses finger 0. It is
-				// skipped when that finger is over UI.
+				// Panning runs for any touch count except 2 when finger 0 moves. It is skipped
+				// when that finger is over UI.
 				if(Input.touchCount != 2)
 				{
 					if(Input.GetTouch (0).phase == TouchPhase.Moved && !EventSystem.current.IsPointerOverGameObject())
 					{
-						// The rotation repeats once per touch, so with three fingers finger 0's
-						// delta is applied three times.
+						// Each touch turns the axes by its own delta.
 						foreach(Touch t in Input.touches)
 						{
-							Vector2 AxisDelta = Input.GetTouch (0).deltaPosition;
+							Vector2 AxisDelta = t.deltaPosition;
 							
 							// Tilt turns about world X and turn about the axis's local Y.
 							VerticalAxis.transform.Rotate (AxisDelta.y*DragSpeed, 0.0F, 0.0F, Space.World);

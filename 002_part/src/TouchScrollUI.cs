@@ -29,8 +29,10 @@ public class TouchScrollUI : MonoBehaviour {
 					// RectTransform.
 					scrollPosition = GetComponentInParent<RectTransform>();
 					scrollAmount = scrollPosition.position.y;
-					// Scrolls twice the finger movement, e.g. a 5 px drag moves 10 units.
+					// Scrolls twice the finger movement, e.g. a 5 px drag moves 10 units, kept between
+					// scrollMin and scrollMax.
 					scrollAmount += touch.deltaPosition.y * 2;
+					scrollAmount = Mathf.Clamp(scrollAmount, scrollMin, scrollMax);
 				
 					scrollPosition.position = new Vector3(scrollPosition.position.x, scrollAmount, scrollPosition.position.z);
 				}
