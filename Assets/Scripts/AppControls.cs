@@ -225,8 +225,7 @@ public class AppControls : MonoBehaviour {
 	{
 		// Linear remap, e.g. 5 in 0..10 maps to 50 in 0..100. If OldMin equals OldMax the division
 		// yields infinity or NaN.
-		float DesiredValue = ((InitialValue - OldMin)*(NewMax - NewMin)/(OldMax - OldMin)+NewMin);
-		return DesiredValue;
+		return (InitialValue - OldMin)*(NewMax - NewMin)/(OldMax - OldMin)+NewMin;
 	}
 
 	//Play sound before pausing

@@ -46,15 +46,15 @@ public class DropOrdnance : MonoBehaviour
         if(OrdnanceRemaining > 0 && !X12.LeftWheelTouching.IsTouching && !X12.RightWheelTouching.IsTouching)
         {
             OrdnanceAudio.Play();
-            Vector3 SpawnPosition = new Vector3(OrdnanceAttach.transform.position.x, OrdnanceAttach.transform.position.y, OrdnanceAttach.transform.position.z);
-            NewOrdnance = Instantiate(OrdnancePrefab, SpawnPosition, Quaternion.identity);
+            NewOrdnance = Instantiate(OrdnancePrefab, OrdnanceAttach.transform.position, Quaternion.identity);
             NewOrdnance.SetActive(true);
             // Parenting under this object lets OrdnanceCollision later walk the siblings to ignore
             // their colliders.
             NewOrdnance.transform.parent = gameObject.transform;
             OrdnanceRemaining--;
             ordnanceIndicator.text = "RELEASE (" + OrdnanceRemaining + ")";
-            fourThreeOrdnanceIndicator.text = "RELEASE (" + OrdnanceRemaining + ")";            Rigidbody rb = NewOrdnance.GetComponent<Rigidbody>();
+            fourThreeOrdnanceIndicator.text = "RELEASE (" + OrdnanceRemaining + ")";
+            Rigidbody rb = NewOrdnance.GetComponent<Rigidbody>();
             // The force is applied in the bomb's own frame, but the spawn rotation is identity, so
             // here it acts straight down in world space.
             rb.AddRelativeForce(Vector3.down * 12000000);

@@ -54,7 +54,7 @@ public class GenerateBuildings : MonoBehaviour
 
                     var CurrentObject = PrefabArray[ran];
 
-                    GameObject myObject = Instantiate(CurrentObject, pos, Quaternion.Euler(0, 0, 0)) as GameObject;
+                    GameObject myObject = Instantiate(CurrentObject, pos, Quaternion.identity);
                     myObject.transform.parent = gameObject.transform;
                 }
 
@@ -64,7 +64,7 @@ public class GenerateBuildings : MonoBehaviour
                     // Trees are raised 1 unit above the tile surface.
                     Vector3 pos = new Vector3(Random.Range(gameObject.transform.position.x - gameObject.transform.localScale.x / 2, gameObject.transform.position.x + gameObject.transform.localScale.x / 2), gameObject.transform.position.y + 1, Random.Range(gameObject.transform.position.z - gameObject.transform.localScale.z / 2, gameObject.transform.position.z + gameObject.transform.localScale.z / 2));
                     
-                    GameObject myObject = Instantiate(tree, pos, Quaternion.Euler(0, 0, 0)) as GameObject;
+                    GameObject myObject = Instantiate(tree, pos, Quaternion.identity);
                     myObject.transform.parent = gameObject.transform;
                 }
                              

@@ -53,7 +53,7 @@ public class InitializeX12Animations : MonoBehaviour
 
         // Maps sliderPos in the range 0–1 to an indicator angle of 0–110 degrees. For example, 0.5
         // gives 55 degrees.
-        hover_indicator_rotation = (sliderPos * 110.0f) / 1.0f;
+        hover_indicator_rotation = sliderPos * 110.0f;
         // The indicators keep their x and y tilt; only z varies.
         hover_indicator.transform.eulerAngles = new Vector3(hover_indicator.transform.eulerAngles.x, hover_indicator.transform.eulerAngles.y, hover_indicator_rotation);
         fourThreeHoverIndicator.transform.eulerAngles = new Vector3(fourThreeHoverIndicator.transform.eulerAngles.x, fourThreeHoverIndicator.transform.eulerAngles.y, hover_indicator_rotation);

@@ -45,9 +45,9 @@ public class MissionTriggerGeneric : MissionTrigger
 
     public void UpdateDistance()
     {
-        float distanceToBoundary = Vector3.Distance(playerAircraft.transform.position, transform.position);
+        float distanceToTrigger = Vector3.Distance(playerAircraft.transform.position, transform.position);
 
-        if (distanceToBoundary < approachDistance)
+        if (distanceToTrigger < approachDistance)
         {
             IsTriggered = true;
         }

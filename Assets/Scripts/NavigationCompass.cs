@@ -75,9 +75,9 @@ public class NavigationCompass : MonoBehaviour
         // Flattening the vector to the horizontal keeps the bearing independent of height
         // difference.
         TempVector.y = 0;
-        Quaternion rq = Quaternion.FromToRotation(X12.transform.forward, TempVector);
+        Quaternion bearing = Quaternion.FromToRotation(X12.transform.forward, TempVector);
         // The needle turns on its Z axis by the negated yaw difference, so a waypoint to the right
         // rotates it clockwise.
-        NavCompass.transform.eulerAngles = new Vector3(NavCompass.transform.rotation.eulerAngles.x, NavCompass.transform.rotation.eulerAngles.y, -rq.eulerAngles.y);
+        NavCompass.transform.eulerAngles = new Vector3(NavCompass.transform.rotation.eulerAngles.x, NavCompass.transform.rotation.eulerAngles.y, -bearing.eulerAngles.y);
     }
 }

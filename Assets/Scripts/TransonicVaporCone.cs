@@ -27,8 +27,7 @@ public class TransonicVaporCone : MonoBehaviour
         if(X12.CurrentMachNumber > 0.95f && X12.CurrentMachNumber < 1.00f && X12.CurrentAltitude < 30000 && HasVaporCone == false)
         {
             HasVaporCone = true;
-            Vector3 SpawnPosition = new Vector3(VaporConeAttach.transform.position.x, VaporConeAttach.transform.position.y, VaporConeAttach.transform.position.z);
-            NewVaporCone = Instantiate(VaporConePrefab, SpawnPosition, Quaternion.identity);
+            NewVaporCone = Instantiate(VaporConePrefab, VaporConeAttach.transform.position, Quaternion.identity);
             NewVaporCone.SetActive(true);
             NewVaporCone.transform.parent = gameObject.transform;
             StartCoroutine(DestroyVaporCone());

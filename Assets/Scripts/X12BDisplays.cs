@@ -134,15 +134,15 @@ public class X12BDisplays : MonoBehaviour
 
 		fuelIndicatorText.text = "FUEL: " + ((int)X12B.FuelLevel).ToString() + "%";
 
-		float thrustInt = AppControls.MapRange(X12B.ThrottleValue, 0, 1, 0, 105);
+		float thrust = AppControls.MapRange(X12B.ThrottleValue, 0, 1, 0, 105);
 
-		float armLocation = AppControls.MapRange(thrustInt, 0, 106, 100, 250+135);
+		float armLocation = AppControls.MapRange(thrust, 0, 106, 100, 250+135);
 
 		thrustIndicatorArm.transform.eulerAngles = new Vector3(thrustIndicatorArm.transform.rotation.eulerAngles.x, thrustIndicatorArm.transform.rotation.eulerAngles.y, -armLocation);
-		thrustIndicatorText.text = ((int)thrustInt).ToString();
+		thrustIndicatorText.text = ((int)thrust).ToString();
 
 		// Values above 100 on the 0..105 thrust scale are shown in red.
-		if(thrustInt > 100)
+		if(thrust > 100)
 		{
 			thrustIndicatorText.color = new Color32(255, 0, 0, 255);
 		}
@@ -155,17 +155,17 @@ public class X12BDisplays : MonoBehaviour
 		// after them.
 		if(X12B.FuelLevel <= 0)
 		{
-			thrustIndicatorText.text = ((int)0).ToString();
+			thrustIndicatorText.text = "0";
 			thrustIndicatorArm.transform.eulerAngles = new Vector3(thrustIndicatorArm.transform.rotation.eulerAngles.x, thrustIndicatorArm.transform.rotation.eulerAngles.y, -100);
 		}
 
-		IBClimbRateUIText.text = ("Vert. Speed: " + (int)X12B.CurrentVertSpeed).ToString()  + " ft/min";
+		IBClimbRateUIText.text = "Vert. Speed: " + (int)X12B.CurrentVertSpeed + " ft/min";
 
-		IBAirspeedUIText.text = ("Airspeed: " + (int)X12B.CurrentSpeed).ToString()  + " kts";
+		IBAirspeedUIText.text = "Airspeed: " + (int)X12B.CurrentSpeed + " kts";
 
-		IBHeadingUIText.text = ("Heading: " + (int)X12B.GetHeadingDegrees()).ToString()  + "°";
+		IBHeadingUIText.text = "Heading: " + (int)X12B.GetHeadingDegrees() + "°";
 
-		IBAltitudeUIText.text = ("Altitude: " + (int)X12B.CurrentAltitude).ToString()  + " ft";
+		IBAltitudeUIText.text = "Altitude: " + (int)X12B.CurrentAltitude + " ft";
 
 		MachNumberText.text = X12B.CurrentMachNumber.ToString("F1");
 

@@ -22,14 +22,14 @@ public class dragUpDown : MonoBehaviour
 			if (Input.GetTouch(0).phase == TouchPhase.Moved && !EventSystem.current.IsPointerOverGameObject())
 			{
 				var i = 0;
-				var ao = Input.touches;
-				int ac = ao.Length;
-				while (i < ac)
+				var touches = Input.touches;
+				int count = touches.Length;
+				while (i < count)
 				{
 					if (!EventSystem.current.IsPointerOverGameObject(
-						    ao[i].fingerId) && !freeze)
+						    touches[i].fingerId) && !freeze)
 					{
-						var dir = ao[i].deltaPosition;
+						var dir = touches[i].deltaPosition;
 						transform.Rotate(dir.y * speed, 0, 0, Space.World);
 					}
 					++i;
